@@ -1,0 +1,7 @@
+public enum GAME_STATE
+{
+    START,
+    INGAME,
+    RESULTS,
+    LOAD
+}

@@ -1,0 +1,6 @@
+public enum LEVEL_TYPES
+{
+    NORMAL,
+    ALTERNATE,
+    REDBUTTON
+}

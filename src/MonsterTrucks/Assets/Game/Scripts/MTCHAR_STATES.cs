@@ -1,0 +1,11 @@
+public enum MTCHAR_STATES
+{
+	IDLE,
+	POOPRUN,
+	RUN,
+	RUNSTRAIGHT,
+	DIE,
+	SWOOP,
+	SWOOPUP,
+	SUCCESS
+}
