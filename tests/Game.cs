@@ -33,22 +33,27 @@ public class Game
 
     public string Run(params string[] lines)
     {
-        m_output.GetStringBuilder().Clear();
+        int start = m_output.GetStringBuilder().Length;
         foreach (string line in lines)
             m_host.Run(line);
-        return m_output.ToString();
+        return Output.Substring(start);
     }
 
-    public bool ButtonOn
+    public GameObject Find(string name)
     {
-        get { return Scene.m_listStrokes[0].overrideSprite == Scene.m_imageOn; }
+        return Host.Find(name);
+    }
+
+    public float PlayerY
+    {
+        get { return Scene.m_objectPlayer.transform.localPosition.y; }
     }
 
     public void StrokeWhileOn(int strokes)
     {
         for (int frames = 0; strokes > 0 && frames < 6000; frames++)
         {
-            if (ButtonOn)
+            if (Scene.m_listStrokes[0].overrideSprite == Scene.m_imageOn)
             {
                 Run("key A");
                 strokes--;
@@ -60,10 +65,22 @@ public class Game
         }
     }
 
+    public void StrokeWhileOff()
+    {
+        for (int frames = 0; Scene.m_listStrokes[0].overrideSprite == Scene.m_imageOn && frames < 600; frames++)
+            Run("wait 0.016");
+        Run("key A");
+    }
+
     public void WinRound()
     {
         Run("GameScene.Play");
         StrokeWhileOn(10);
         Run("wait 4", "GameScene.Replay", "wait 1");
+    }
+
+    public void LoseRound()
+    {
+        Run("collide MTCharacter ground", "wait 1", "GameScene.Replay", "wait 1");
     }
 }
