@@ -315,7 +315,7 @@ public class GameScene : MonoBehaviour
 
         m_currentBird = PlayerPrefs.GetInt("currentBird");
         m_currentMode = PlayerPrefs.GetInt("Mode");
-        m_currentAttempts = PlayerPrefs.GetInt("Attempts");
+        m_currentAttempts = PlayerPrefs.GetInt("attempts");
 
         m_currentIncentifiedAdsTime = 60;
 
@@ -1088,6 +1088,7 @@ public class GameScene : MonoBehaviour
 
     public void Share(string shareText, string imagePath, string url, string subject = "")
     {
+        StartCoroutine(AndroidShare(shareText, imagePath, url, subject));
     }
 
     public void SharePhoto()
