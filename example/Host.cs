@@ -10,7 +10,7 @@ using UnityEngine.UI;
 // The host's part that Unity plays: runs the commands of one line each, frames of 1/60 s, and prints the texts that changed and what the stand-ins report.
 public class Host
 {
-    public const float FRAME = 1f / 60f;
+    private const float FRAME = 1f / 60f;
 
     private TextWriter m_output;
     private Dictionary<GameObject, string> m_texts = new Dictionary<GameObject, string>();

@@ -15,8 +15,8 @@ public class LTDescr
     internal Vector3 m_from;
     internal Vector3 m_to;
     internal float m_time;
-    internal float m_elapsed;
     internal bool m_cancelled;
+    float m_elapsed;
     int m_loops = 1;
     bool m_pingPong;
     LeanTweenType m_ease;
