@@ -25,6 +25,14 @@ public class MonsterTruckTests
         game.Run("GameScene.SpawnEnemy");
         Assert.Same(enemy, game.Find("MTEnemy"));
         Assert.True(enemy.activeSelf);
+
+        BillingStore.paid = true;
+        game.Run("GameScene.BuyCoins", "GameScene.UseBird 4", "GameScene.UseBird 4");
+        for (int i = 0; i < 10; i++)
+        {
+            game.Run("GameScene.SpawnEnemy", "GameScene.Replay", "wait 1");
+            Assert.Equal("bird4", game.Scene.m_rendererCharacter.sprite.name);
+        }
     }
 
     [Fact]

@@ -40,5 +40,8 @@ public class ShareTests
         Game restarted = new Game(game.DataPath);
 
         Assert.Contains("Analytics LevelStart mode0 1 1", restarted.Output);
+
+        restarted.WinRound();
+        Assert.Contains("Analytics LevelStart mode0 2 0", restarted.Output);
     }
 }

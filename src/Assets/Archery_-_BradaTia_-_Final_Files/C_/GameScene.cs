@@ -709,6 +709,7 @@ public class GameScene : MonoBehaviour
 
         m_rendererCharacter.sprite = m_listShopBirds[m_currentBird].spriteImage;
 
+        m_currentAttempts = 0;
         PlayerPrefs.SetInt("attempts", 0);
 
         PlayerPrefs.SetInt("Hit", m_currentHits);
@@ -779,7 +780,7 @@ public class GameScene : MonoBehaviour
         if (m_currentPlayerHasFinished == 3)
         {
             m_textPlayer.text = "3RD";
-            m_imageMedalBanners.sprite = m_listMedalBanners[1];
+            m_imageMedalBanners.sprite = m_listMedalBanners[2];
         }
 
         if (m_currentLevel > 2 &&
@@ -1039,6 +1040,7 @@ public class GameScene : MonoBehaviour
         m_screenshotText = text;
 
         m_screenshotPath = Application.persistentDataPath + "/" + ScreenshotName;
+        File.Delete(m_screenshotPath);
         Application.CaptureScreenshot(ScreenshotName);
         StartCoroutine("ScreenshotWriteCheck");
     }
@@ -1350,19 +1352,19 @@ public class GameScene : MonoBehaviour
 
         objectSpawn.GetComponent<MTEnemy>().m_currentMode = m_currentMode;
 
-        m_currentBird = 0;
+        int enemyBird = 0;
 
         int iTemp = 0;
         foreach (ShopBird bird in m_listShopBirds)
         {
             if (PlayerPrefs.GetInt("birdbought" + iTemp) > 0 && UnityEngine.Random.Range(0, 100) < 30)
             {
-                m_currentBird = iTemp;
+                enemyBird = iTemp;
             }
             iTemp++;
         }
 
-        objectSpawn.GetComponent<MTEnemy>().m_rendererImage.sprite = m_listShopBirds[m_currentBird].spriteImage;
+        objectSpawn.GetComponent<MTEnemy>().m_rendererImage.sprite = m_listShopBirds[enemyBird].spriteImage;
         m_listEnemies.Add(objectSpawn);
     }
 
