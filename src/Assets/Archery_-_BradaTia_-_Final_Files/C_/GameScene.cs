@@ -65,7 +65,7 @@ public class GameScene : MonoBehaviour
     public List<GameObject> m_listButtons;
     public List<GameObject> m_listCoins;
 
-    public UnityEngine.UI.Image m_imageMedalBanners;
+    public Image m_imageMedalBanners;
     public List<Sprite> m_listMedalBanners;
 
     public AudioClip m_audioShoot;
@@ -392,7 +392,7 @@ public class GameScene : MonoBehaviour
         {
             m_currentTimeRedButton += Time.deltaTime;
             if (!m_isCharacterFinished)
-                m_textScore.text = string.Empty + (m_currentTimeRedButton).ToString("F2");
+                m_textScore.text = m_currentTimeRedButton.ToString("F2");
         }
     }
 
@@ -481,7 +481,7 @@ public class GameScene : MonoBehaviour
         m_objectResultsContainer.transform.localScale = new Vector3(.9f, 0, 0.8f);
         LeanTween.scale(m_objectResultsContainer, new Vector3(0.9f, 0.9f, 0.9f), 0.2f).setEase(LeanTweenType.easeInOutCubic);
 
-        m_listStrokes[0].GetComponent<Image>().raycastTarget = false;
+        m_listStrokes[0].raycastTarget = false;
         LeanTween.cancel(m_listStrokes[0].gameObject);
         LeanTween.scale(m_listStrokes[0].gameObject, Vector3.zero, .2f);
         ZAudioMgr.Instance.PlaySFX(m_audioWin);
@@ -497,7 +497,7 @@ public class GameScene : MonoBehaviour
         if (m_currentTimeRedButton < PlayerPrefs.GetFloat("LevelBest") || PlayerPrefs.GetFloat("LevelBest") == 0)
         {
             m_textBest.text = "BEST " + m_currentTimeRedButton;
-            PlayerPrefs.SetFloat("LevelBest", ((float)System.Math.Round(m_currentTimeRedButton, 2)));
+            PlayerPrefs.SetFloat("LevelBest", (float)Math.Round(m_currentTimeRedButton, 2));
             PlayerPrefs.Save();
         }
 
@@ -584,11 +584,9 @@ public class GameScene : MonoBehaviour
         ZAudioMgr.Instance.PlaySFX(m_audioButton);
 
 
-        int iTemp = 0;
         foreach (ButtonList tempButtonList in m_listButtonStrokeTypes)
         {
             tempButtonList.gameObject.SetActive(false);
-            iTemp++;
         }
     }
 
@@ -625,11 +623,9 @@ public class GameScene : MonoBehaviour
         ZAudioMgr.Instance.PlaySFX(m_audioButton);
 
 
-        int iTemp = 0;
         foreach (ButtonList tempButtonList in m_listButtonStrokeTypes)
         {
             tempButtonList.gameObject.SetActive(false);
-            iTemp++;
         }
     }
 
@@ -640,11 +636,9 @@ public class GameScene : MonoBehaviour
         ZAudioMgr.Instance.PlaySFX(m_audioButton);
 
 
-        int iTemp = 0;
         foreach (ButtonList tempButtonList in m_listButtonStrokeTypes)
         {
             tempButtonList.gameObject.SetActive(false);
-            iTemp++;
         }
     }
 
@@ -738,7 +732,7 @@ public class GameScene : MonoBehaviour
         if (m_currentTimeRedButton < PlayerPrefs.GetFloat("LevelBest") || PlayerPrefs.GetFloat("LevelBest") == 0)
         {
             m_textBest.text = "BEST " + m_currentTimeRedButton.ToString("F2");
-            PlayerPrefs.SetFloat("LevelBest", ((float)System.Math.Round(m_currentTimeRedButton, 2)));
+            PlayerPrefs.SetFloat("LevelBest", (float)Math.Round(m_currentTimeRedButton, 2));
             PlayerPrefs.Save();
         }
 
@@ -760,7 +754,7 @@ public class GameScene : MonoBehaviour
         m_objectResultsContainer.transform.localScale = new Vector3(0.9f, 0, 0.8f);
         LeanTween.scale(m_objectResultsContainer, new Vector3(0.9f, 0.9f, 0.9f), 0.2f).setEase(LeanTweenType.easeInOutCubic);
 
-        m_listStrokes[0].GetComponent<Image>().raycastTarget = false;
+        m_listStrokes[0].raycastTarget = false;
         LeanTween.scale(m_listStrokes[0].gameObject, Vector3.zero, .2f);
 
         LeanTween.scale(m_objectPlayerPositionIndicator, new Vector3(0.7f, 0.7f, 0.7f), 0.2f).setEase(LeanTweenType.easeInOutCubic).setLoopCount(2).setLoopPingPong();
@@ -796,7 +790,7 @@ public class GameScene : MonoBehaviour
 
     public void ShowAdPopup(string title, string message)
     {
-        if (ZSingleton<ZAdsMgr>.Instance.removeAds > 0)
+        if (ZAdsMgr.Instance.removeAds > 0)
             return;
 
         if (!Advertisement.IsReady("rewardedVideo"))
@@ -822,7 +816,7 @@ public class GameScene : MonoBehaviour
     public void ShowRewardedVideo()
     {
         ShowOptions options = new ShowOptions();
-        options.resultCallback = AdCallbackhanler;
+        options.resultCallback = AdCallbackHandler;
         Advertisement.Show("rewardedVideo", options);
 
         m_objectWatchVideo.SetActive(false);
@@ -842,7 +836,7 @@ public class GameScene : MonoBehaviour
         {
             case MNDialogResult.YES:
                 ShowOptions options = new ShowOptions();
-                options.resultCallback = AdCallbackhanler;
+                options.resultCallback = AdCallbackHandler;
                 Advertisement.Show("rewardedVideo", options);
                 break;
             default:
@@ -850,7 +844,7 @@ public class GameScene : MonoBehaviour
         }
     }
 
-    private void AdCallbackhanler(ShowResult result)
+    private void AdCallbackHandler(ShowResult result)
     {
         switch (result)
         {
@@ -922,7 +916,7 @@ public class GameScene : MonoBehaviour
         }
 
         m_tutorialHands.SetActive(true);
-        m_listStrokes[0].GetComponent<Image>().raycastTarget = true;
+        m_listStrokes[0].raycastTarget = true;
 
         m_listStrokes = m_currentButtonListStrokeTypes.m_listButtons;
         foreach (Image image in m_listStrokes)
@@ -958,7 +952,7 @@ public class GameScene : MonoBehaviour
 
         foreach (GameObject objectButtons in m_listButtons)
         {
-            objectButtons.gameObject.SetActive(false);
+            objectButtons.SetActive(false);
         }
 
         m_objectWatchVideo.SetActive(false);
@@ -1049,7 +1043,7 @@ public class GameScene : MonoBehaviour
     {
         while (true)
         {
-            if (System.IO.File.Exists(m_screenshotPath))
+            if (File.Exists(m_screenshotPath))
             {
                 ShareScreenshotRoutine();
                 yield return null;
@@ -1389,7 +1383,7 @@ public class GameScene : MonoBehaviour
         m_objectEnemyNoAnimLeft.SetActive(true);
         m_objectEnemyAnimLeft.SetActive(false);
 
-        m_textScoreEnemyLeft.text = string.Empty + (m_currentTimeRedButton).ToString("F2");
+        m_textScoreEnemyLeft.text = m_currentTimeRedButton.ToString("F2");
 
         ZAudioMgr.Instance.PlaySFX(m_audioWin);
     }
@@ -1414,7 +1408,7 @@ public class GameScene : MonoBehaviour
         m_objectEnemyNoAnimRight.SetActive(true);
         m_objectEnemyAnimRight.SetActive(false);
 
-        m_textScoreEnemyRight.text = string.Empty + (m_currentTimeRedButton).ToString("F2");
+        m_textScoreEnemyRight.text = m_currentTimeRedButton.ToString("F2");
 
         ZAudioMgr.Instance.PlaySFX(m_audioWin);
     }
@@ -1777,11 +1771,9 @@ public class GameScene : MonoBehaviour
 
         m_currentButtonListStrokeTypes = m_listButtonStrokeTypes[index];
 
-        int iTemp = 0;
         foreach (ButtonList tempButtonList in m_listButtonStrokeTypes)
         {
             tempButtonList.gameObject.SetActive(false);
-            iTemp++;
         }
 
         LeanTween.cancel(m_objectEnemyLeft);
@@ -1808,7 +1800,7 @@ public class GameScene : MonoBehaviour
         m_objectTopBar.SetActive(true);
         foreach (GameObject objectButtons in m_listButtons)
         {
-            objectButtons.gameObject.SetActive(true);
+            objectButtons.SetActive(true);
         }
 
         UpdateCharacter(m_currentBird);

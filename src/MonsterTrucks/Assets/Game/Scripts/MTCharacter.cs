@@ -8,7 +8,7 @@ public class SFXHandler
 	public void PlaySFX()
 	{
 		int nRandom = Random.Range(0, m_listAudio.Count);
-		ZSingleton<ZAudioMgr>.Instance.PlaySFX( m_listAudio[nRandom] );
+		ZAudioMgr.Instance.PlaySFX( m_listAudio[nRandom] );
 	}
 }
 
@@ -62,7 +62,7 @@ public class MTCharacter : MonoBehaviour
 		m_hasSpawned = false;
 		m_hasPooped = false;
 		
-		ZSingleton<ZObjectMgr>.Instance.AddNewObject(m_prefabPoop.name, 20, m_rootPoop);
+		ZObjectMgr.Instance.AddNewObject(m_prefabPoop.name, 20, m_rootPoop);
 	}
 	
 	// Update is called once per frame
@@ -178,7 +178,7 @@ public class MTCharacter : MonoBehaviour
 			return;
 		}
 		
-		GameObject objPoop = ZSingleton<ZObjectMgr>.Instance.Spawn2D(m_prefabPoop.name, transform.position);
+		GameObject objPoop = ZObjectMgr.Instance.Spawn2D(m_prefabPoop.name, transform.position);
 		objPoop.transform.parent = m_rootPoop.transform;
 		objPoop.transform.localEulerAngles = Vector3.zero;
 		objPoop.GetComponent<BoxCollider2D>().enabled = true;
@@ -361,7 +361,7 @@ public class MTCharacter : MonoBehaviour
 			return;
 		}
 		
-		ZSingleton<ZAudioMgr>.Instance.PlaySFX(m_audioSwoosh);
+		ZAudioMgr.Instance.PlaySFX(m_audioSwoosh);
 		
 		transform.localEulerAngles = new Vector3(0, 0, -90);
 		transform.localScale = new Vector3(m_defaultScale, m_defaultScale, m_defaultScale);
@@ -411,7 +411,7 @@ public class MTCharacter : MonoBehaviour
 		
 		GetComponent<Rigidbody2D>().gravityScale = 0;
 		
-		ZSingleton<ZAudioMgr>.Instance.PlaySFX(m_audioSwoosh);
+		ZAudioMgr.Instance.PlaySFX(m_audioSwoosh);
 		
 		transform.localEulerAngles = new Vector3(0, 0, 90);
 		transform.localScale = new Vector3(m_defaultScale, m_defaultScale, m_defaultScale);
@@ -466,7 +466,7 @@ public class MTCharacter : MonoBehaviour
 		if(transform.localPosition.x < -5.6f)
 		{
 			m_moveDirection = -1;
-			ZSingleton<ZAudioMgr>.Instance.PlaySFX(m_audioSwoosh);
+			ZAudioMgr.Instance.PlaySFX(m_audioSwoosh);
 			
 			if(!m_hasSpawned && m_currentMode == 1)
 			{
@@ -490,7 +490,7 @@ public class MTCharacter : MonoBehaviour
 		if(transform.localPosition.x > 5.6f)
 		{
 			m_moveDirection = 1;
-			ZSingleton<ZAudioMgr>.Instance.PlaySFX(m_audioSwoosh);
+			ZAudioMgr.Instance.PlaySFX(m_audioSwoosh);
 			
 			if(!m_hasSpawned && m_currentMode == 1)
 			{
@@ -512,7 +512,7 @@ public class MTCharacter : MonoBehaviour
 		if(transform.localPosition.y < -1)
 		{
 			m_moveDirectionVertical = 1;
-			ZSingleton<ZAudioMgr>.Instance.PlaySFX(m_audioSwoosh);
+			ZAudioMgr.Instance.PlaySFX(m_audioSwoosh);
 		}
 	}
 	
@@ -521,7 +521,7 @@ public class MTCharacter : MonoBehaviour
 		if(transform.localPosition.y > 9)
 		{
 			m_moveDirectionVertical = -1;
-			ZSingleton<ZAudioMgr>.Instance.PlaySFX(m_audioSwoosh);
+			ZAudioMgr.Instance.PlaySFX(m_audioSwoosh);
 		}
 	}
 	
@@ -530,7 +530,7 @@ public class MTCharacter : MonoBehaviour
 		if(transform.localPosition.y < m_targetVertical)
 		{
 			m_moveDirectionVertical = 0;
-			ZSingleton<ZAudioMgr>.Instance.PlaySFX(m_audioSwoosh);
+			ZAudioMgr.Instance.PlaySFX(m_audioSwoosh);
 			GetComponent<Rigidbody2D>().velocity = new Vector3(0, 0, 0);
 		}
 		else
@@ -544,7 +544,7 @@ public class MTCharacter : MonoBehaviour
 		if(transform.localPosition.y > m_targetVertical)
 		{
 			m_moveDirectionVertical = 0;
-			ZSingleton<ZAudioMgr>.Instance.PlaySFX(m_audioSwoosh);
+			ZAudioMgr.Instance.PlaySFX(m_audioSwoosh);
 			GetComponent<Rigidbody2D>().velocity = new Vector3(0, 0, 0);
 		}
 		else
