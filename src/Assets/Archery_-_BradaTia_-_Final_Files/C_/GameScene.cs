@@ -1131,9 +1131,9 @@ public class GameScene : MonoBehaviour
         ZAudioMgr.Instance.PlaySFX(m_audioButton);
     }
 
-    public void AddCoins(int index)
+    public void AddCoins(int coins)
     {
-        m_currentHits += index;
+        m_currentHits += coins;
         PlayerPrefs.SetInt("Hit", m_currentHits);
         m_textHit.text = m_currentHits + "/" + GetCurrentShopPrice() + m_coinText;
         m_textHit2.text = m_currentHits + "/" + GetCurrentShopPrice() + m_coinText;
@@ -1188,20 +1188,20 @@ public class GameScene : MonoBehaviour
         m_rendererCharacter.sprite = m_listShopBirds[index].spriteImage;
     }
 
-    public void UseBird(int count)
+    public void UseBird(int index)
     {
 
-        if (PlayerPrefs.GetInt("birdbought" + count) > 0)
+        if (PlayerPrefs.GetInt("birdbought" + index) > 0)
         {
-            m_currentBird = count;
+            m_currentBird = index;
             m_objectShop.SetActive(false);
             PlayerPrefs.SetInt("currentBird", m_currentBird);
 
             ZAudioMgr.Instance.PlaySFX(m_audioButton);
 
-            ZAnalytics.Instance.SendUseChar(count);
+            ZAnalytics.Instance.SendUseChar(index);
 
-            UpdateCharacter(count);
+            UpdateCharacter(index);
             m_objectSplashBG.SetActive(true);
             m_objectPhelpsBG.SetActive(true);
             m_objectSpriteTitle.SetActive(true);
@@ -1209,7 +1209,7 @@ public class GameScene : MonoBehaviour
         }
         else
         {
-            BuyBird(count);
+            BuyBird(index);
 
             ZAudioMgr.Instance.PlaySFX(m_audioUnlock);
         }
@@ -1221,14 +1221,14 @@ public class GameScene : MonoBehaviour
         return m_listPrices[m_currentPurchaseCount];
     }
 
-    public void BuyBird(int count) {
+    public void BuyBird(int index) {
         if (m_currentHits >= m_listPrices[m_currentPurchaseCount])
         {
             m_currentHits -= m_listPrices[m_currentPurchaseCount];
             PlayerPrefs.SetInt("Hit", m_currentHits);
-            PlayerPrefs.SetInt("birdbought" + count, 1);
+            PlayerPrefs.SetInt("birdbought" + index, 1);
 
-            ZAnalytics.Instance.SendSpendShopItemEvent("birdbought" + count, m_listPrices[m_currentPurchaseCount]);
+            ZAnalytics.Instance.SendSpendShopItemEvent("birdbought" + index, m_listPrices[m_currentPurchaseCount]);
             ZAnalytics.Instance.SendCharComplete("char", m_currentPurchaseCount);
 
             m_currentPurchaseCount++;
