@@ -1079,7 +1079,7 @@ public class GameScene : MonoBehaviour
 
         AndroidJavaObject jChooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, subject);
         currentActivity.Call("startActivity", jChooser);
-        return null;
+        yield return null;
     }
 
     public void Share(string shareText, string imagePath, string url, string subject = "")
